@@ -7,8 +7,8 @@ namespace BelleRia
 {
     public class PropertyHelp
     {
-        private const string SK = "<TRIPLE_DES_KEY_BASE64>";
-        private const string IV = "<TRIPLE_DES_IV_BASE64>";
+        private const string SK = "Ul+JDHrHw3mJxLM7k0gLB6QFI9Puo+kP";
+        private const string IV = "J2Q+ameXQDI=";
 
         public PropertyHelp()
         { }

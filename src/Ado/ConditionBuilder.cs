@@ -1,4 +1,3 @@
-using Grove;
 
 namespace BelleRia.Ado {
     /// <summary>

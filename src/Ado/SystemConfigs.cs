@@ -1,6 +1,7 @@
 using System.Data.SqlClient;
 using System.Data;
 using BelleRia.Base;
+using BelleRia.Config;
 namespace BelleRia.Ado
 {
     /// <summary>

@@ -40,7 +40,7 @@ namespace BelleRia.Ado
         {
             if (ht[Text.decode("QABVAHMAZQByAEkARAA=")] == null)
                 ht.Add(Text.decode("QABVAHMAZQByAEkARAA="), SystemUsers.UserID);
-            ParameterList pl = PublicFunction.Hashtable2Pl(ht);
+            ParameterList pl = PublicFuction.Hashtable2Pl(ht);
             DataTable dtReturn = new DataTable();
 
             DataSource.RunProc(Text.decode("UwB5AHMAdABlAG0AXwBVAHMAZQByAHMAXwBPAHAAZQByAGEAdABvAHIAUQB1AGUAcgB5AA=="), pl, dtReturn);

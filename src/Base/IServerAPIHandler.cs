@@ -1,7 +1,6 @@
 using System.Web;
 using System.Web.Services.Protocols;
 using System.Xml.Serialization;
-using Grove;
 using Newtonsoft.Json;
 
 namespace BelleRia.Base {

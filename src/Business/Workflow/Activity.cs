@@ -4,7 +4,6 @@ using System.Web;
 using System.Collections ;
 using System.Text;
 using System.Web .UI ;
-using NewSee.ESBClient;
 using BelleRia;
 using BelleRia.Ado ;
 using BelleRia.Base ;
