@@ -9,10 +9,10 @@ namespace BelleRia.Config
     {
         private const string ConnectionName = "BelleRia";
 
-        private static ConnectionStringSettings Settings
-        {
-            get { return ConfigurationManager.ConnectionStrings[ConnectionName]; }
-        }
+        /// <summary>
+        /// 读取一次后保留
+        /// </summary>
+        private static readonly ConnectionStringSettings Settings = ConfigurationManager.ConnectionStrings[ConnectionName];
 
         /// <summary>
         /// 连接字符串
