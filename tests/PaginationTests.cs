@@ -42,6 +42,14 @@ namespace BelleRia.Tests
             DataTable restart = Goods().BindData(true, 3, 4, "", out total);
             Assert.Equal(10, total);
             Assert.Equal(new long[] { 2, 1 }, Ids(restart));
+
+            PaginationQuery kinds = Goods();
+            kinds.DefineSelectKeySql("select distinct a.Kind ");
+            kinds.DefineSelectDataSql("select distinct a.Kind ");
+            kinds.DefineOrderSql(" order by a.Kind desc ");
+            DataTable second = kinds.BindData(2, 1, "", out total);
+            Assert.Equal(2, total);
+            Assert.Equal("fruit", Assert.Single(second.Rows.Cast<DataRow>())["Kind"]);
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
+using System.Text.RegularExpressions;
 using BelleRia.Base;
 using BelleRia.Config;
 
@@ -32,7 +33,7 @@ namespace BelleRia.Ado
 
         /// <summary>
         /// 分页查询:sql 以 ORDER BY 结尾,返回第 page 页(每页 pageSize 行)及总行数;
-        /// inc 为 1 时 sql 有 distinct,先去重再按 orderField 编号
+        /// inc 为 1 时 sql 有 distinct,先去重再按去掉表别名的排序编号
         /// </summary>
         public static ReturnCode Query(string sql, int inc, string orderField, int page, int pageSize, out DataTable dt, out int total)
         {
@@ -51,8 +52,7 @@ namespace BelleRia.Ado
             string numbered;
             if (inc == 1)
             {
-                string column = orderField.Substring(orderField.LastIndexOf('.') + 1);
-                numbered = "SELECT ROW_NUMBER() OVER(ORDER BY t." + column + ") AS PageRowNumber, t.* FROM (" + body + ") t";
+                numbered = "SELECT ROW_NUMBER() OVER(" + Regex.Replace(order, @"\[?\w+\]?\.", "") + ") AS PageRowNumber, t.* FROM (" + body + ") t";
             }
             else
             {
