@@ -25,9 +25,9 @@ namespace BelleRia.Tests
             return query;
         }
 
-        private static long[] Ids(DataTable dt, string column = "ID")
+        private static long[] Ids(DataTable dt)
         {
-            return dt.Rows.Cast<DataRow>().Select(r => System.Convert.ToInt64(r[column])).ToArray();
+            return dt.Rows.Cast<DataRow>().Select(r => System.Convert.ToInt64(r["ID"])).ToArray();
         }
 
         [Fact]

@@ -80,7 +80,7 @@ namespace BelleRia.Business.Workflow
             return steps.ToArray();
         }
 
-        internal static ParameterList Ids(long flowId, long stepId)
+        private static ParameterList Ids(long flowId, long stepId)
         {
             ParameterList pl = new ParameterList();
             pl.addParameter("@FlowID", flowId);
