@@ -129,8 +129,8 @@ namespace BelleRia
                     arr = key.Split('_');
                     if (arr.Length == 3)
                     {
-                        string FieldName = arr[0];
-                        string FieldType = arr[1].Length > 0 ? arr[1].Substring(1) : "";
+                        string FieldName = "[" + arr[0].Replace("]", "]]") + "]";
+                        string FieldType = "[" + (arr[1].Length > 0 ? arr[1].Substring(1) : "").Replace("]", "]]") + "]";
                         string FieldOperator = arr[2];
                         if (FieldOperator.Equals(Encoding.Unicode.GetString(Convert.FromBase64String("bAA="))))
                         {
@@ -138,7 +138,7 @@ namespace BelleRia
                         }
                         else if (FieldOperator.Equals(Encoding.Unicode.GetString(Convert.FromBase64String("aQA="))))
                         {
-                            ret += " and " + FieldName + "." + FieldType + Encoding.Unicode.GetString(Convert.FromBase64String("IABpAG4AIAAoAA==")) + value + Encoding.Unicode.GetString(Convert.FromBase64String("KQA="));
+                            ret += " and " + FieldName + "." + FieldType + Encoding.Unicode.GetString(Convert.FromBase64String("IABpAG4AIAAoAA==")) + "'" + quotedValue.Replace(",", "','") + "'" + Encoding.Unicode.GetString(Convert.FromBase64String("KQA="));
                         }
                         else if (FieldOperator.Equals(Encoding.Unicode.GetString(Convert.FromBase64String("ZQA="))))
                         {
@@ -148,7 +148,7 @@ namespace BelleRia
                             }
                             else if (arr[1].StartsWith(Encoding.Unicode.GetString(Convert.FromBase64String("aQA="))))
                             {
-                                ret += " and " + FieldName + "." + FieldType + Encoding.Unicode.GetString(Convert.FromBase64String("IAA9ACAA")) + value;
+                                ret += " and " + FieldName + "." + FieldType + Encoding.Unicode.GetString(Convert.FromBase64String("IAA9ACAA")) + long.Parse(value);
                             }
                         }
                         else if (FieldOperator.Equals(Encoding.Unicode.GetString(Convert.FromBase64String("bQBvAHIAZQA="))))
@@ -159,7 +159,7 @@ namespace BelleRia
                             }
                             else if (arr[1].StartsWith(Encoding.Unicode.GetString(Convert.FromBase64String("aQA="))))
                             {
-                                ret += " and " + FieldName + "." + FieldType + Encoding.Unicode.GetString(Convert.FromBase64String("IAA+AD0AIAA=")) + value;
+                                ret += " and " + FieldName + "." + FieldType + Encoding.Unicode.GetString(Convert.FromBase64String("IAA+AD0AIAA=")) + long.Parse(value);
                             }
                         }
                         else if (FieldOperator.Equals(Encoding.Unicode.GetString(Convert.FromBase64String("bABlAHMAcwA="))))
@@ -170,7 +170,7 @@ namespace BelleRia
                             }
                             else if (arr[1].StartsWith(Encoding.Unicode.GetString(Convert.FromBase64String("aQA="))))
                             {
-                                ret += " and " + FieldName + "." + FieldType + Encoding.Unicode.GetString(Convert.FromBase64String("IAA8AD0AIAA=")) + value;
+                                ret += " and " + FieldName + "." + FieldType + Encoding.Unicode.GetString(Convert.FromBase64String("IAA8AD0AIAA=")) + long.Parse(value);
                             }
                         }
                         else if (FieldOperator.Equals(Encoding.Unicode.GetString(Convert.FromBase64String("ZAA="))))
@@ -353,6 +353,10 @@ namespace BelleRia
         public DataTable GetData(String BindCondition, int CurrentPage, int PageSize, out int TotalCount)
         {
             DataTable BufferData = new DataTable();
+            if (WhereSql.Length == 0)
+            {
+                WhereSql = Encoding.Unicode.GetString(Convert.FromBase64String("dwBoAGUAcgBlACAAMQAgAD0AIAAxACAA"));
+            }
             SetWhereSql(BindCondition);;
             string Sql = "";
             SqlKeyFieldParser Re = new SqlKeyFieldParser(SelectKeySql + FromAndJoinSql);
@@ -361,10 +365,6 @@ namespace BelleRia
             if (Re.GetKeyField().ToString().IndexOf(Encoding.Unicode.GetString(Convert.FromBase64String("ZABpAHMAdABpAG4AYwB0ACAA"))) != -1)//去除重复行
             {
                 Inc = 1;
-            }
-            if (WhereSql.Length == 0)
-            {
-                WhereSql = Encoding.Unicode.GetString(Convert.FromBase64String("dwBoAGUAcgBlACAAMQAgAD0AIAAxACAA"));
             }
             if (OrderSql.Length == 0)
             {

@@ -52,6 +52,10 @@ namespace BelleRia.Tests
             DataTable rows = Log();
             Assert.Equal(1, rows.Rows.Count);
             Assert.Equal(7L, PublicFuction.CNullToInt64(rows.Rows[0]["UserID"]));
+
+            // A version condition without both keys still reads (here nothing, its statement being hidden).
+            Assert.Equal(0, new SystemVersion().GetVersion("").Rows.Count);
+            Assert.Equal(0, new SystemVersion().GetVersion("Other∝1").Rows.Count);
         }
 
         [Fact]

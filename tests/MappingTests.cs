@@ -22,6 +22,7 @@ namespace BelleRia.Tests
             public char Letter { get; set; }
             public byte Small { get; set; }
             public Colour Paint { get; set; }
+            public float Weight { get; set; }
         }
 
         private static DataTable Rows()

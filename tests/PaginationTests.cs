@@ -43,6 +43,11 @@ namespace BelleRia.Tests
             Assert.Equal(10, total);
             Assert.Equal(new long[] { 2, 1 }, Ids(restart));
 
+            PaginationQuery noWhere = Goods();
+            noWhere.DefineWhereSql("");
+            Assert.Equal(new long[] { 10, 8 }, Ids(noWhere.BindData(1, 2, "a_sKind_e￡fruit", out total)));
+            Assert.Equal(5, total);
+
             PaginationQuery kinds = Goods();
             kinds.DefineSelectKeySql("select distinct a.Kind ");
             kinds.DefineSelectDataSql("select distinct a.Kind ");
@@ -56,6 +61,7 @@ namespace BelleRia.Tests
         public void AllDataAndBufferKeysFollowTheCondition()
         {
             Assert.Equal(new long[] { 9, 7, 5, 3, 1 }, Ids(Goods().BindAllData("a_sKind_e￡tool")));
+            Assert.Equal(new long[] { 9, 7, 5, 3, 1 }, Ids(Goods().BindAllData("a_sKind_i￡tool,nut")));
             Assert.Equal(new long[] { 10, 8, 6, 4, 2 }, Ids(Goods().GetBufferKey(true, "a_sKind_e￡fruit")));
 
             int total;
@@ -64,17 +70,18 @@ namespace BelleRia.Tests
         }
 
         [Theory]
-        [InlineData("a_sName_e￡O'Brien", " and a.Name = 'O''Brien'")]
-        [InlineData("a_iID_e￡5", " and a.ID = 5")]
-        [InlineData("a_sName_more￡O'B", " and a.Name >= 'O''B'")]
-        [InlineData("a_iID_more￡5", " and a.ID >= 5")]
-        [InlineData("a_sName_less￡O'B", " and a.Name <= 'O''B'")]
-        [InlineData("a_iID_less￡5", " and a.ID <= 5")]
-        [InlineData("a_iID_i￡1,2", " and a.ID in (1,2)")]
-        [InlineData("a_dDay_d￡2026-01-0'1", " and convert(varchar(10),a.Day,120) = '2026-01-0''1'")]
-        [InlineData("a_dDay_dless￡2026-01-01", " and convert(varchar(10),a.Day,120) <= '2026-01-01'")]
-        [InlineData("a_dDay_dmore￡2026-01-01", " and convert(varchar(10),a.Day,120) >= '2026-01-01'")]
-        [InlineData("a_sName_l￡ O'B ", " and a.NameO''B%'")]
+        [InlineData("a_sName_e￡O'Brien", " and [a].[Name] = 'O''Brien'")]
+        [InlineData("a_iID_e￡5", " and [a].[ID] = 5")]
+        [InlineData("a_sName_more￡O'B", " and [a].[Name] >= 'O''B'")]
+        [InlineData("a_iID_more￡5", " and [a].[ID] >= 5")]
+        [InlineData("a_sName_less￡O'B", " and [a].[Name] <= 'O''B'")]
+        [InlineData("a_iID_less￡5", " and [a].[ID] <= 5")]
+        [InlineData("a_iID_i￡1,2", " and [a].[ID] in ('1','2')")]
+        [InlineData("a_sOrder]_e￡x", " and [a].[Order]]] = 'x'")]
+        [InlineData("a_dDay_d￡2026-01-0'1", " and convert(varchar(10),[a].[Day],120) = '2026-01-0''1'")]
+        [InlineData("a_dDay_dless￡2026-01-01", " and convert(varchar(10),[a].[Day],120) <= '2026-01-01'")]
+        [InlineData("a_dDay_dmore￡2026-01-01", " and convert(varchar(10),[a].[Day],120) >= '2026-01-01'")]
+        [InlineData("a_sName_l￡ O'B ", " and [a].[Name]O''B%'")]
         [InlineData("a_sName_x￡O'B", "")]
         public void StandardWhereSqlForEachOperator(string condition, string expected)
         {

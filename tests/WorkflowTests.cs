@@ -64,6 +64,17 @@ namespace BelleRia.Tests
         }
 
         [Fact]
+        public void UndoAtAStepThatNoStepLeadsToRemovesItsActivity()
+        {
+            StoreFlow();
+            Runtime.GetFactory().Insert(new EFlowStep { FlowID = 1, StepID = 3, StepFlag = (int)StepFlagType.Begin });
+            ESubProgress lone = new ESubProgress { ProgressID = 100, SubProgressID = 2, FlowID = 1, StepID = 3 };
+            Runtime.GetFactory().Insert(lone);
+            Assert.True(new Activity(Reload(lone.ID)).undoAction());
+            Assert.Null(Reload(lone.ID));
+        }
+
+        [Fact]
         public void StepsAndActionsFollowTheStoredFlow()
         {
             StoreFlow();

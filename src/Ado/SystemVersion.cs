@@ -14,9 +14,10 @@ namespace BelleRia.Ado
 
         public DataTable GetVersion(string condition)
         {
-            Dictionary<string, string> dictionary = this.ConditionToDict(condition);
-            string str = dictionary[w.bf("UwBvAGYAdABOAGEAbQBlAA==")];
-            string str2 = dictionary[w.bf("VgBlAHIAcwBpAG8AbgBOAGEAbQBlAA==")];
+            Dictionary<string, string> dictionary = this.ConditionToDict(condition) ?? new Dictionary<string, string>();
+            string str, str2;
+            dictionary.TryGetValue(w.bf("UwBvAGYAdABOAGEAbQBlAA=="), out str);
+            dictionary.TryGetValue(w.bf("VgBlAHIAcwBpAG8AbgBOAGEAbQBlAA=="), out str2);
             StringBuilder builder = new StringBuilder();
             builder.Append(w.bf("UwBFAEwARQBDAFQAIABhAC4AKgAsAHUAMQAuAFUAcwBlAHIATgBhAG0AZQAgAEEAUwAgAEMAcgBlAGEAdABlAFUAcwBlAHIATgBhAG0AZQAsAHUAMgAuAFUAcwBlAHIATgBhAG0AZQAgAEEAUwAgAFUAcABkAGEAdABlAEQAYQB0AGUAVQBzAGUAcgBOAGEAbQBlACwAIAANAAoA"));
             builder.Append(w.bf("QwBBAFMARQAgAGEALgBTAHkAcwB0AGUAbQBUAHkAcABlACAAVwBIAEUATgAgADAAIABUAEgARQBOACAAJwBXAGkAbgBkAG8AdwBzACcAIABXAEgARQBOACAAMQAgAFQASABFAE4AIAAnAEkATwBTACcAIABXAEgARQBOACAAMgAgAFQASABFAE4AIAAnAEEAbgBkAHIAbwBpAGQAJwAgAEUATABTAEUAIAAnACcAIABFAE4ARAAgAEEAUwAgAFMAeQBzAHQAZQBtAFQAeQBwAGUATgBhAG0AZQANAAoA"));

@@ -172,7 +172,7 @@ namespace BelleRia.Base
         private static Delegate CreateSetDelegate<T>(PropertyInfo pi)
             where T : NSEntityBase, new()
         {
-            Type type = typeof(DelegateOfSetMethod<T, string>); ;
+            Type type = typeof(DelegateOfSetMethod<,>).MakeGenericType(typeof(T), pi.PropertyType);
             if (pi.PropertyType == typeof(int))
             {
                 type = typeof(DelegateOfSetMethod<T, int>);

@@ -521,7 +521,7 @@ namespace BelleRia.Business.Workflow
                 Information.OperatorStatus = (short)OperatorStatusType.Repeat;
                 //取消提交
                 Activity[] activitys = PreActivity;
-                for (int i = 0; i < activitys.Length; i++)
+                for (int i = 0; activitys != null && i < activitys.Length; i++)
                 {
                     activitys[i].Info.OperatorStatus = (short)OperatorStatusType.Wait;
                     try
@@ -611,7 +611,7 @@ namespace BelleRia.Business.Workflow
 				string strTimefalg = CurrStep.Info.WakeStatus;
 				int iStatus = short.Parse((strTimefalg != null && !strTimefalg.Equals(""))?strTimefalg:w.bf("MAA="));
 				long UserID = Info.UserID;
-				if(strTimefalg.Length >= 2 && strTimefalg.Substring(0,1) == w.bf("MQA="))
+				if(strTimefalg != null && strTimefalg.Length >= 2 && strTimefalg.Substring(0,1) == w.bf("MQA="))
 				{
 					FlowStep fsCurrFlowStep = action.AftStep;
 					//为指定人员
@@ -644,7 +644,7 @@ namespace BelleRia.Business.Workflow
 						save();
 					}
 				}
-				if(strTimefalg.Length >= 2 && strTimefalg.Substring(1,1) == w.bf("MQA="))
+				if(strTimefalg != null && strTimefalg.Length >= 2 && strTimefalg.Substring(1,1) == w.bf("MQA="))
 				{
 					FlowStep fsCurrFlowStep = action.AftStep;
 					StepUser[] chrUserIDs = fsCurrFlowStep.Users;
@@ -700,7 +700,7 @@ namespace BelleRia.Business.Workflow
             
                 string strTimefalg = CurrStep.Info.WakeStatus;
                 int iStatus = short.Parse((strTimefalg != null && !strTimefalg.Equals("")) ? strTimefalg : w.bf("MAA="));
-                if (strTimefalg.Length >= 2 && strTimefalg.Substring(0, 1) == w.bf("MQA="))
+                if (strTimefalg != null && strTimefalg.Length >= 2 && strTimefalg.Substring(0, 1) == w.bf("MQA="))
                 {
 				    string[] chrUserIDs = nextuser.ToString().Split(',');
 				    BelleRia.Ado.SystemTimeMessage timemessage = new BelleRia.Ado.SystemTimeMessage();
@@ -717,7 +717,7 @@ namespace BelleRia.Business.Workflow
 					    save();
 				    }
                 }
-                if (strTimefalg.Length >= 2 && strTimefalg.Substring(1, 1) == w.bf("MQA="))
+                if (strTimefalg != null && strTimefalg.Length >= 2 && strTimefalg.Substring(1, 1) == w.bf("MQA="))
                 {
 				    string[] strChrUserIDs=nextuser.Split(',');
 				    for (int i = 0; i < strChrUserIDs.Length; i++)
