@@ -39,8 +39,7 @@ namespace BelleRia
         }
         public string GetUserID()
         {
-            string ret = this.UserID;
-            return ret;
+            return this.UserID;
         }
         public void DefineCteSql(string CteSql)
         {
@@ -89,8 +88,7 @@ namespace BelleRia
         {
             get
             {
-                string ret = _ManageDepartmentsID;
-                return ret;
+                return _ManageDepartmentsID;
             }
             set
             {
@@ -192,12 +190,12 @@ namespace BelleRia
         }
         public virtual void SetWhereSql(String BindCondition)
         {
-            Hashtable KeyValuePair = new Hashtable();
+            Hashtable KeyValuePair;
             WhereSql += GetStandardWhereSql(BindCondition, out KeyValuePair);
         }
         public virtual void SetUnionWhereSql(String BindCondition)
         {
-            Hashtable KeyValuePair = new Hashtable();
+            Hashtable KeyValuePair;
             UnionWhereSql += GetStandardWhereSql(BindCondition, out KeyValuePair);
         }
         public void AddWhereSql(String Sql)
@@ -206,8 +204,7 @@ namespace BelleRia
         }
         public string GetStringArray(DataTable BufferKey, int CurrPage, int PageRows)
         {
-            string ret = GetStringArray(BufferKey, CurrPage, PageRows, "");
-            return ret;
+            return GetStringArray(BufferKey, CurrPage, PageRows, "");
         }
         public string GetStringArray(DataTable BufferKey, int CurrPage, int PageRows, String ColumnName)
         {
@@ -352,17 +349,16 @@ namespace BelleRia
 
         public DataTable GetData(String BindCondition, int CurrentPage, int PageSize, out int TotalCount)
         {
-            DataTable BufferData = new DataTable();
+            DataTable BufferData;
             if (WhereSql.Length == 0)
             {
                 WhereSql = Encoding.Unicode.GetString(Convert.FromBase64String("dwBoAGUAcgBlACAAMQAgAD0AIAAxACAA"));
             }
-            SetWhereSql(BindCondition);;
-            string Sql = "";
+            SetWhereSql(BindCondition);
             SqlKeyFieldParser Re = new SqlKeyFieldParser(SelectKeySql + FromAndJoinSql);
             string OrderFeild = Re.GetKeyField().Replace("[", "").Replace(Encoding.Unicode.GetString(Convert.FromBase64String("IAA=")), "");
             int Inc = 0;
-            if (Re.GetKeyField().ToString().IndexOf(Encoding.Unicode.GetString(Convert.FromBase64String("ZABpAHMAdABpAG4AYwB0ACAA"))) != -1)//去除重复行
+            if (Re.GetKeyField().IndexOf(Encoding.Unicode.GetString(Convert.FromBase64String("ZABpAHMAdABpAG4AYwB0ACAA"))) != -1)//去除重复行
             {
                 Inc = 1;
             }
@@ -370,7 +366,7 @@ namespace BelleRia
             {
                 OrderSql = Encoding.Unicode.GetString(Convert.FromBase64String("bwByAGQAZQByACAAYgB5ACAA")) + OrderFeild;
             }
-            Sql = TempTableSql + Encoding.Unicode.GetString(Convert.FromBase64String("IAA=")) + SelectDataSql + Encoding.Unicode.GetString(Convert.FromBase64String("IAA=")) + FromAndJoinSql + Encoding.Unicode.GetString(Convert.FromBase64String("IAA=")) + WhereSql + Encoding.Unicode.GetString(Convert.FromBase64String("IAA=")) + OrderSql;
+            string Sql = TempTableSql + Encoding.Unicode.GetString(Convert.FromBase64String("IAA=")) + SelectDataSql + Encoding.Unicode.GetString(Convert.FromBase64String("IAA=")) + FromAndJoinSql + Encoding.Unicode.GetString(Convert.FromBase64String("IAA=")) + WhereSql + Encoding.Unicode.GetString(Convert.FromBase64String("IAA=")) + OrderSql;
             ReturnCode rtCode = DataSource.Query(Sql, Inc, OrderFeild, CurrentPage, PageSize, out BufferData, out TotalCount);
             if (rtCode.Code < 0)
                 throw (new Exception(rtCode.Summary));
@@ -380,9 +376,7 @@ namespace BelleRia
 
         public DataTable BindData(int CurrPage, int PageRows, String BindCondition, out int TotalCount)
         {
-            DataTable BufferData = new DataTable();
-            BufferData = GetData(BindCondition, CurrPage, PageRows, out TotalCount);
-            return BufferData;
+            return GetData(BindCondition, CurrPage, PageRows, out TotalCount);
         }
 
 
@@ -396,8 +390,7 @@ namespace BelleRia
             }
             else
             {
-                DataTable BufferKey = new DataTable();
-                BufferKey = this.GetBufferKey(Restart, BindCondition);//复用查询结果，封至缓冲，服务器内存中。
+                DataTable BufferKey = this.GetBufferKey(Restart, BindCondition);//复用查询结果，封至缓冲，服务器内存中。
                 TotalCount = BufferKey.Rows.Count;
                 string UnionWhere = Encoding.Unicode.GetString(Convert.FromBase64String("dwBoAGUAcgBlACAAYQAuAEkARAAgAGkAbgAgACgA")) + GetStringArray(BufferKey, CurrPage, PageRows) + Encoding.Unicode.GetString(Convert.FromBase64String("KQAgAA0ACgA="));//生成此页主键集
                 string PageSql = TempTableSql + Encoding.Unicode.GetString(Convert.FromBase64String("IAA=")) + SelectDataSql + FromAndJoinSql + UnionWhere + OrderSql;
@@ -490,8 +483,7 @@ namespace BelleRia
         {
             DataTable BufferKey = new DataTable();
             SetWhereSql(BindCondition);
-            string Sql = "";
-            Sql = TempTableSql + SelectDataSql + FromAndJoinSql + WhereSql + OrderSql;
+            string Sql = TempTableSql + SelectDataSql + FromAndJoinSql + WhereSql + OrderSql;
             ReturnCode rtCode = DataSource.Query(Sql, null, BufferKey);
             if (rtCode.Code <= 0)
                 throw (new Exception(rtCode.Summary));
@@ -508,8 +500,7 @@ namespace BelleRia
                 );
             sbSql.AppendLine(Encoding.Unicode.GetString(Convert.FromBase64String("IABBAE4ARAAgAEIAaQBsAGwAVQBzAGUAZABJAEQAIABJAE4AKAA=")) + ids + Encoding.Unicode.GetString(Convert.FromBase64String("KQAgAA==")));
             sbSql.AppendLine("");
-            string sql = sbSql.ToString();
-            return sql;
+            return sbSql.ToString();
         }
 
         public String ChargeItemWhereSql()

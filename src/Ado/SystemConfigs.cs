@@ -20,8 +20,7 @@ namespace BelleRia.Ado
         /// <returns></returns>
         public SystemConfigsEntity GetSystemConfigsByDB()
         {
-            SystemConfigsEntity model = GetSystemConfigsByDB(SysConfig.ConnectionString);
-            return model;
+            return GetSystemConfigsByDB(SysConfig.ConnectionString);
         }
         public SystemConfigsEntity GetSystemConfigsByDB(string connStr)
         {

@@ -9,8 +9,7 @@ namespace BelleRia.Ado {
 
         #region 重写基类方法
         public override int findAll() {
-            int returnVal = this.submit(BusinessBase.OperatorType.Select);
-            return returnVal;
+            return this.submit(BusinessBase.OperatorType.Select);
         }
         #endregion
 
@@ -20,8 +19,7 @@ namespace BelleRia.Ado {
             Parameters.addParameter(StringCodec.Decode(""), picPass);
             Parameters.addParameter(StringCodec.Decode("QABmAHIAbwBtAEkAUAA="), fromIP);
             Parameters.addParameter(StringCodec.Decode("QABlAG4AZABJAFAA"), endIP);
-            int returnVal = this.submit(BusinessBase.OperatorType.Insert);
-            return returnVal;
+            return this.submit(BusinessBase.OperatorType.Insert);
         }
 
         public int update(string passwdStatus, string picPass, string fromIP, string endIP, string id) {
@@ -34,8 +32,7 @@ namespace BelleRia.Ado {
             if (endIP != null)
                 Parameters.addParameter(StringCodec.Decode("QABlAG4AZABJAFAA"), endIP);
             Parameters.addConditions(StringCodec.Decode("QQBOAEQA"), StringCodec.Decode("") + id);
-            int returnVal = this.submit(BusinessBase.OperatorType.Update, BusinessBase.LoggerType.Record);
-            return returnVal;
+            return this.submit(BusinessBase.OperatorType.Update, BusinessBase.LoggerType.Record);
         }
         #endregion
 

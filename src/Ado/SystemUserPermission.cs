@@ -71,7 +71,7 @@ namespace BelleRia.Ado
 
         public ReturnCode SetSkin(string Skin, Int64 UserID)
         {
-            Skin = Skin.ToString().ToLower();
+            Skin = Skin.ToLower();
 
             ParameterList pl = new ParameterList();
             pl.addParameter(StringDecoder.Decode("QABVAHMAZQByAEkARAA="), System.Data.SqlDbType.BigInt, 0, UserID);
@@ -91,7 +91,7 @@ namespace BelleRia.Ado
             DataTable dr = new DataTable();
             DataSource.Query(strSql, null, dr);
             if (dr.Rows.Count > 0)
-                return PublicFuction.CNullToStr(dr.Rows[0][StringDecoder.Decode("")]).ToString().ToLower();
+                return PublicFuction.CNullToStr(dr.Rows[0][StringDecoder.Decode("")]).ToLower();
             return string.Empty;
         }
 
@@ -341,8 +341,7 @@ namespace BelleRia.Ado
                 Parameters.addParameter(StringDecoder.Decode("QABVAHMAZQByAFUAbgBpAHQASQBkAHMA"), UserUnitIds);
             }
 
-            int Result = submit(OperatorType.Add, LoggerType.Caption);
-            return Result;
+            return submit(OperatorType.Add, LoggerType.Caption);
         }
 
         /// <summary>
@@ -384,8 +383,7 @@ namespace BelleRia.Ado
             {
                 Parameters.addParameter(StringDecoder.Decode("QABFAHMAcABlAGMAaQBhAGwAbAB5AA=="), Especially);
             }
-            int Result = submit(OperatorType.Add, LoggerType.Caption);
-            return Result;
+            return submit(OperatorType.Add, LoggerType.Caption);
         }
 
         /// <summary>
@@ -396,8 +394,7 @@ namespace BelleRia.Ado
         public int delete(string userId)
         {
             Parameters.addConditions(StringDecoder.Decode("QQBOAEQA"), StringDecoder.Decode("dQBzAGUAcgBJAGQAPQA=") + userId);
-            int Result = submit(OperatorType.Delete, LoggerType.Caption);
-            return Result;
+            return submit(OperatorType.Delete, LoggerType.Caption);
         }
 
         /// <summary>
@@ -450,8 +447,7 @@ namespace BelleRia.Ado
                 Parameters.addParameter(StringDecoder.Decode("QABEAG8AYwBEAGUAcABhAHIAdABtAGUAbgB0AHMASQBEAA=="), DocDepartmentsID);
             }
             Parameters.addConditions(StringDecoder.Decode("QQBOAEQA"), StringDecoder.Decode("dQBzAGUAcgBJAGQAPQA=") + userId);
-            int Result = submit(OperatorType.Update, LoggerType.Caption);
-            return Result;
+            return submit(OperatorType.Update, LoggerType.Caption);
         }
 
         /// <summary>
@@ -493,8 +489,7 @@ namespace BelleRia.Ado
                 Parameters.addParameter(StringDecoder.Decode("QABFAHMAcABlAGMAaQBhAGwAbAB5AA=="), Especially);
             }
             Parameters.addConditions(StringDecoder.Decode("QQBOAEQA"), StringDecoder.Decode("dQBzAGUAcgBJAGQAPQA=") + userId);
-            int Result = submit(OperatorType.Update, LoggerType.Caption);
-            return Result;
+            return submit(OperatorType.Update, LoggerType.Caption);
 
         }
 
@@ -543,8 +538,7 @@ namespace BelleRia.Ado
                 Parameters.addParameter(StringDecoder.Decode("QABEAG8AYwBEAGUAcABhAHIAdABtAGUAbgB0AHMASQBEAA=="), DocDepartmentsID);
             }
             Parameters.addConditions(StringDecoder.Decode("QQBOAEQA"), StringDecoder.Decode("dQBzAGUAcgBJAGQAPQA=") + userId);
-            int Result = submit(OperatorType.Update, LoggerType.Caption);
-            return Result;
+            return submit(OperatorType.Update, LoggerType.Caption);
         }
     }
 }

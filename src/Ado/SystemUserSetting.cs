@@ -17,8 +17,7 @@ namespace BelleRia.Ado
 
         public ReturnCode Set(string name, string value)
         {
-            ReturnCode code = this.Set(name, value, SystemUsers.UserID);
-            return code;
+            return this.Set(name, value, SystemUsers.UserID);
         }
 
         public ReturnCode Set(string name, string value, long UserID)

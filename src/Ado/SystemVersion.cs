@@ -107,7 +107,7 @@ namespace BelleRia.Ado
             parms.addParameter(w.bf("ACIAUABhAHQAaAAiAA=="), SqlDbType.NVarChar, 500, Path);
             parms.addParameter(w.bf("QABVAHMAZQByAEkARAA="), SqlDbType.BigInt, 0, SystemUsers.UserID);
             parms.addParameter(w.bf("QABOAGUAZQBkAEYAbwByAGMAZQBkAFUAcABkAGEAdABlAA=="), SqlDbType.Int, 0, NeedForcedUpdate);
-            parms.addParameter(w.bf("QABWAGUAcgBzAGkAbwBuAEYAZQBhAHQAdQByAGUA"), SqlDbType.NVarChar, 0x3e8, VersionFeature);
+            parms.addParameter(w.bf("QABWAGUAcgBzAGkAbwBuAEYAZQBhAHQAdQByAGUA"), SqlDbType.NVarChar, 1000, VersionFeature);
             DataTable dt = new DataTable();
             return DataSource.RunProc(w.bf("UwB5AHMAdABlAG0AXwBWAGUAcgBzAGkAbwBuAF8AQQBkAGQA"), parms, dt);
         }
@@ -123,7 +123,7 @@ namespace BelleRia.Ado
             parms.addParameter(w.bf("ACIAUABhAHQAaAAiAA=="), SqlDbType.NVarChar, 500, Path);
             parms.addParameter(w.bf("QABVAHMAZQByAEkARAA="), SqlDbType.BigInt, 0, SystemUsers.UserID);
             parms.addParameter(w.bf("QABOAGUAZQBkAEYAbwByAGMAZQBkAFUAcABkAGEAdABlAA=="), SqlDbType.Int, 0, NeedForcedUpdate);
-            parms.addParameter(w.bf("QABWAGUAcgBzAGkAbwBuAEYAZQBhAHQAdQByAGUA"), SqlDbType.NVarChar, 0x3e8, VersionFeature);
+            parms.addParameter(w.bf("QABWAGUAcgBzAGkAbwBuAEYAZQBhAHQAdQByAGUA"), SqlDbType.NVarChar, 1000, VersionFeature);
             DataTable dt = new DataTable();
             return DataSource.RunProc(w.bf("UwB5AHMAdABlAG0AXwBWAGUAcgBzAGkAbwBuAF8AVQBwAGQAYQB0AGUA"), parms, dt);
         }

@@ -62,8 +62,7 @@ namespace BelleRia.Base
                 else
                 {
                     NsEntityReflectionCache.CacheData.Add(tClassInfo.ClassName, tClassInfo);
-                    int i_cacheCount = NsEntityReflectionCache.CacheData.Count;
-                    if (i_cacheCount > _MaxCacheSize)//如果缓存中的信息达到指定容量
+                    if (NsEntityReflectionCache.CacheData.Count > _MaxCacheSize)//如果缓存中的信息达到指定容量
                     {
                         //删除"缓存最大时间"超时的对象  
                         DeleteExpiredClasses();
@@ -205,8 +204,7 @@ namespace BelleRia.Base
             {
                 type = typeof(DelegateOfSetMethod<T, byte>);
             }
-            Delegate OperDele = Delegate.CreateDelegate(type, null, pi.GetSetMethod(true));
-            return OperDele;
+            return Delegate.CreateDelegate(type, null, pi.GetSetMethod(true));
         }
         #endregion
     }

@@ -264,8 +264,7 @@ namespace BelleRia.Business.Workflow
             {
                 if (Information.FlowID == action.Info.FlowID && Information.StepID == action.Info.StepID)
                 {
-                    bool rtv = true;
-                    rtv = doAction(action.AftStepStatus, information);
+                    bool rtv = doAction(action.AftStepStatus, information);
                     if (catalog == 1)
                     {
                         if (rtv && action.IsGoForward && Status == OperatorStatusType.Finish)
@@ -595,7 +594,7 @@ namespace BelleRia.Business.Workflow
             string sqlUpdateESubProgress = w.bf("VQBwAGQAYQB0AGUAIABTAHkAcwB0AGUAbQBfAFQAaQBtAGUATQBlAHMAcwBhAGcAZQAgAAoAUwBlAHQAIAAKAEkAcwBXAGEAawBlAD0AMQAsACAACgBJAHMAUgBlAGEAZAA9ADEALABSAGUAYQBkAEQAYQB0AGUAVABpAG0AZQA9AEMAYQBzAGUAIABXAGgAZQBuACAAUgBlAGEAZABEAGEAdABlAFQAaQBtAGUAIABJAHMAIABOAHUAbABsACAAVABoAGUAbgAgAEcARQBUAEQAQQBUAEUAKAApACAARQBsAHMAZQAgAFIAZQBhAGQARABhAHQAZQBUAGkAbQBlACAARQBuAGQALAAKAEkAcwBGAGkAbgBpAHMAaAA9ADEALABGAGkAbgBpAHMAaABUAGkAbQBlAD0AQwBhAHMAZQAgAFcAaABlAG4AIABSAGUAYQBkAEQAYQB0AGUAVABpAG0AZQAgAEkAcwAgAE4AdQBsAGwAIABUAGgAZQBuACAARwBFAFQARABBAFQARQAoACkAIABFAGwAcwBlACAARgBpAG4AaQBzAGgAVABpAG0AZQAgAEUAbgBkACAACgBXAGgAZQByAGUAIAAKAFQAeQBwAGUASQBEAD0AJwBXAEYAJwAgAAoAQQBuAGQAIABXAG8AcgBrAEkARAAgAEkATgAoACAACgBTAGUAbABlAGMAdAAgAEkARAAgAEYAcgBvAG0AIABXAEYAXwBTAHUAYgBQAHIAbwBnAHIAZQBzAHMAIABBACAAVwBJAFQASAAoAE4ATwBMAE8AQwBLACkACgBXAGgAZQByAGUAIABQAHIAbwBnAHIAZQBzAHMASQBEAD0AQABQAHIAbwBnAHIAZQBzAHMASQBEACAACgApAA==");
             
             ParameterList parameterList = new ParameterList();
-            parameterList.addParameter(w.bf("QABQAHIAbwBnAHIAZQBzAHMASQBEAA=="), SqlDbType.BigInt, 0, (object)ProgressID);
+            parameterList.addParameter(w.bf("QABQAHIAbwBnAHIAZQBzAHMASQBEAA=="), SqlDbType.BigInt, 0, ProgressID);
             DataSource.Execute(sqlUpdateESubProgress, parameterList);
 		}
 		/// <summary>
@@ -662,7 +661,7 @@ namespace BelleRia.Business.Workflow
 								string mobile = dt.Rows[0][w.bf("TQBvAGIAaQBsAGUAUABoAG8AbgBlAA==")].ToString();
 								string userName = System.Web.HttpContext.Current.Session[w.bf("VQBzAGUAcgBOAGEAbQBlAA==")].ToString();				
 									BelleRia.Ado.SystemSendMobile sehem=new BelleRia.Ado.SystemSendMobile();
-									sehem.SysSend(mobile.ToString(), w.bf("i072TiIA") + CurrProgress.Info.Title + w.bf("IgAAl4GJqGAEWQZ0CgAtAC0ALQAtAA==") + userName);//给手机发送短信息
+									sehem.SysSend(mobile, w.bf("i072TiIA") + CurrProgress.Info.Title + w.bf("IgAAl4GJqGAEWQZ0CgAtAC0ALQAtAA==") + userName);//给手机发送短信息
 							}
 						}
 					}
@@ -678,7 +677,7 @@ namespace BelleRia.Business.Workflow
 								string mobile = dt.Rows[0][w.bf("TQBvAGIAaQBsAGUAUABoAG8AbgBlAA==")].ToString();
 								string userName = System.Web.HttpContext.Current.Session[w.bf("VQBzAGUAcgBOAGEAbQBlAA==")].ToString();
 									BelleRia.Ado.SystemSendMobile sehem=new BelleRia.Ado.SystemSendMobile();
-									sehem.SysSend(mobile.ToString(), w.bf("i072TiIA") + CurrProgress.Info.Title + w.bf("IgAAl4GJqGAEWQZ0CgAtAC0ALQAtAA==") + userName);//给手机发送短信息
+									sehem.SysSend(mobile, w.bf("i072TiIA") + CurrProgress.Info.Title + w.bf("IgAAl4GJqGAEWQZ0CgAtAC0ALQAtAA==") + userName);//给手机发送短信息
 							}
 						}
 					}
@@ -702,7 +701,7 @@ namespace BelleRia.Business.Workflow
                 int iStatus = short.Parse((strTimefalg != null && !strTimefalg.Equals("")) ? strTimefalg : w.bf("MAA="));
                 if (strTimefalg != null && strTimefalg.Length >= 2 && strTimefalg.Substring(0, 1) == w.bf("MQA="))
                 {
-				    string[] chrUserIDs = nextuser.ToString().Split(',');
+				    string[] chrUserIDs = nextuser.Split(',');
 				    BelleRia.Ado.SystemTimeMessage timemessage = new BelleRia.Ado.SystemTimeMessage();
 				    for (int i = 0; i < chrUserIDs.Length; i++)
 				    {
@@ -730,7 +729,7 @@ namespace BelleRia.Business.Workflow
 						    string mobile = dt.Rows[0][w.bf("TQBvAGIAaQBsAGUAUABoAG8AbgBlAA==")].ToString();
 						    string userName = System.Web.HttpContext.Current.Session[w.bf("VQBzAGUAcgBOAGEAbQBlAA==")].ToString();				
 						    BelleRia.Ado.SystemSendMobile sehem=new BelleRia.Ado.SystemSendMobile();
-						    sehem.SysSend(mobile.ToString(), w.bf("i072TiIA") + CurrProgress.Info.Title + w.bf("IgAAl4GJqGAEWQZ0CgAtAC0ALQAtAA==") + userName);//给手机发送短信息
+						    sehem.SysSend(mobile, w.bf("i072TiIA") + CurrProgress.Info.Title + w.bf("IgAAl4GJqGAEWQZ0CgAtAC0ALQAtAA==") + userName);//给手机发送短信息
 					    }
 				    }
                 }
@@ -748,7 +747,7 @@ namespace BelleRia.Business.Workflow
             ESubProgress objESubProgress = Runtime.GetFactory().GetObject(typeof(ESubProgress), condition) as ESubProgress;
 			if (objESubProgress!=null)
 			{
-				return (long)(objESubProgress.SubProgressID);
+				return objESubProgress.SubProgressID;
 			}
 			return 0;			
 		}
@@ -795,8 +794,7 @@ namespace BelleRia.Business.Workflow
 
 		public override int GetHashCode()
 		{
-			int returnValue = base.GetHashCode();
-			return returnValue;
+			return base.GetHashCode();
 		}
 		#endregion
 	}
