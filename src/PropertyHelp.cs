@@ -12,8 +12,6 @@ namespace BelleRia
 
         public PropertyHelp()
         { }
-        static PropertyHelp()
-        { }
 
         /// <summary>
         /// 安全转换

@@ -11,10 +11,6 @@ namespace BelleRia.Ado
         {
         }
 
-        static SystemUserSetting()
-        {
-        }
-
         public ReturnCode Set(string name, string value)
         {
             return this.Set(name, value, SystemUsers.UserID);

@@ -8,10 +8,6 @@ namespace BelleRia.Ado
 
     public class SystemVersion
     {
-        static SystemVersion()
-        {
-        }
-
         public DataTable GetVersion(string condition)
         {
             Dictionary<string, string> dictionary = this.ConditionToDict(condition) ?? new Dictionary<string, string>();

@@ -19,8 +19,5 @@ public byte Flags;
 public byte Attribute1;
 [MarshalAs(UnmanagedType.I1)]
 public byte Attribute2;
-static AttributeRecord()
-{
-}
 }
 }

@@ -11,8 +11,5 @@ internal struct DoubleValueRecord
 public short Opcode;
 public short Length;
 public double Value;
-static DoubleValueRecord()
-{
-}
 }
 }

@@ -19,8 +19,5 @@ public byte Attribute2;
 [MarshalAs(UnmanagedType.I1)]
 public byte Attribute3;
 public double Value;
-static NumberCellRecord()
-{
-}
 }
 }
