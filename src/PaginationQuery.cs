@@ -355,10 +355,10 @@ namespace BelleRia
                 WhereSql = Encoding.Unicode.GetString(Convert.FromBase64String("dwBoAGUAcgBlACAAMQAgAD0AIAAxACAA"));
             }
             SetWhereSql(BindCondition);
-            SqlKeyFieldParser Re = new SqlKeyFieldParser(SelectKeySql + FromAndJoinSql);
-            string OrderFeild = Re.GetKeyField().Replace("[", "").Replace(Encoding.Unicode.GetString(Convert.FromBase64String("IAA=")), "");
+            SqlKeyFieldParser Parser = new SqlKeyFieldParser(SelectKeySql + FromAndJoinSql);
+            string OrderFeild = Parser.GetKeyField().Replace("[", "").Replace(Encoding.Unicode.GetString(Convert.FromBase64String("IAA=")), "");
             int Inc = 0;
-            if (Re.GetKeyField().IndexOf(Encoding.Unicode.GetString(Convert.FromBase64String("ZABpAHMAdABpAG4AYwB0ACAA"))) != -1)//去除重复行
+            if (Parser.GetKeyField().IndexOf(Encoding.Unicode.GetString(Convert.FromBase64String("ZABpAHMAdABpAG4AYwB0ACAA"))) != -1)//去除重复行
             {
                 Inc = 1;
             }

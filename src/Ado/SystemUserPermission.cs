@@ -39,10 +39,10 @@ namespace BelleRia.Ado
         {
             string strSql = StringDecoder.Decode("UwBlAGwAZQBjAHQAIABTAHAAZQBjAGkAYQBsAEYAdQBuAGMAdABpAG8AbgAgAEYAcgBvAG0AIABTAHkAcwB0AGUAbQBfAFUAcwBlAHIAcwAgACAAVwBJAFQASAAoAE4ATwBMAE8AQwBLACkAIABXAGgAZQByAGUAIABVAHMAZQByAEkARAA9AA==") + SystemUsers.UserID;
 
-            DataTable dr = new DataTable();
-            DataSource.Query(strSql, null, dr);
-            if (dr.Rows.Count > 0)
-                return dr.Rows[0][StringDecoder.Decode("UwBwAGUAYwBpAGEAbABGAHUAbgBjAHQAaQBvAG4A")].ToString();
+            DataTable dt = new DataTable();
+            DataSource.Query(strSql, null, dt);
+            if (dt.Rows.Count > 0)
+                return dt.Rows[0][StringDecoder.Decode("UwBwAGUAYwBpAGEAbABGAHUAbgBjAHQAaQBvAG4A")].ToString();
             return string.Empty;
         }
 
@@ -88,10 +88,10 @@ namespace BelleRia.Ado
         {
             string strSql = StringDecoder.Decode("UwBlAGwAZQBjAHQAIABTAGsAaQBuACAARgByAG8AbQAgAFMAeQBzAHQAZQBtAF8AVQBzAGUAcgBQAGUAcgBtAGkAcwBzAGkAbwBuACAAIABXAEkAVABIACgATgBPAEwATwBDAEsAKQAgAFcAaABlAHIAZQAgAFUAcwBlAHIASQBEAD0A") + SystemUsers.UserID;
 
-            DataTable dr = new DataTable();
-            DataSource.Query(strSql, null, dr);
-            if (dr.Rows.Count > 0)
-                return PublicFuction.CNullToStr(dr.Rows[0][StringDecoder.Decode("")]).ToLower();
+            DataTable dt = new DataTable();
+            DataSource.Query(strSql, null, dt);
+            if (dt.Rows.Count > 0)
+                return PublicFuction.CNullToStr(dt.Rows[0][StringDecoder.Decode("")]).ToLower();
             return string.Empty;
         }
 
@@ -112,7 +112,7 @@ namespace BelleRia.Ado
         /// <param name="ht">编辑的权限参数</param>
         public DataTable SetUserPower(Hashtable ht)
         {
-            DataTable _jgDate = new DataTable();
+            DataTable result = new DataTable();
             ParameterList pl = new ParameterList();
 
             try
@@ -122,13 +122,13 @@ namespace BelleRia.Ado
                 {
                     pl.addParameter(myEnumerator.Key.ToString(), System.Data.SqlDbType.VarChar, 900000, myEnumerator.Value.ToString());
                 }
-                DataSource.RunProc(StringDecoder.Decode("UwB5AHMAdABlAG0AXwBEAGUAcABhAHIAdABtAGUAbgB0AF8AUABvAHcAZQByAFMAZQB0AA=="), pl, _jgDate);
+                DataSource.RunProc(StringDecoder.Decode("UwB5AHMAdABlAG0AXwBEAGUAcABhAHIAdABtAGUAbgB0AF8AUABvAHcAZQByAFMAZQB0AA=="), pl, result);
                 pl.clareParameters();
-                return _jgDate;
+                return result;
             }
             catch
             {
-                return _jgDate;
+                return result;
             }
         }
 
@@ -153,7 +153,7 @@ namespace BelleRia.Ado
         /// <param name="ht">編輯的權限參數</param>
         public DataTable DelUserPower(Hashtable ht)
         {
-            DataTable _jgDate = new DataTable();
+            DataTable result = new DataTable();
             ParameterList pl = new ParameterList();
 
             try
@@ -163,14 +163,14 @@ namespace BelleRia.Ado
                 {
                     pl.addParameter(myEnumerator.Key.ToString(), System.Data.SqlDbType.VarChar, 900000, myEnumerator.Value.ToString());
                 }
-                DataSource.RunProc(StringDecoder.Decode("UwB5AHMAdABlAG0AXwBEAGUAcABhAHIAdABtAGUAbgB0AF8AUABvAHcAZQByAEQAZQBsAA=="), pl, _jgDate);
+                DataSource.RunProc(StringDecoder.Decode("UwB5AHMAdABlAG0AXwBEAGUAcABhAHIAdABtAGUAbgB0AF8AUABvAHcAZQByAEQAZQBsAA=="), pl, result);
                 pl.clareParameters();
 
-                return _jgDate;
+                return result;
             }
             catch
             {
-                return _jgDate;
+                return result;
             }
         }
 

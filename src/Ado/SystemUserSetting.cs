@@ -54,12 +54,12 @@ namespace BelleRia.Ado
             list.addParameter(w.bf("QABOAGEAbQBlAA=="), SqlDbType.VarChar, 500, name);
             DataTable table = new DataTable();
             DataSource.Query(CmdText, list, table);
-            string str = string.Empty;
+            string value = string.Empty;
             if (table.Rows.Count > 0)
             {
-                str = table.Rows[0][w.bf("UwBlAHQAdABpAG4AZwBWAGEAbAB1AGUA")].ToString().Trim();
+                value = table.Rows[0][w.bf("UwBlAHQAdABpAG4AZwBWAGEAbAB1AGUA")].ToString().Trim();
             }
-            return str;
+            return value;
         }
 
         public string Get(string name, long UserID)
@@ -70,12 +70,12 @@ namespace BelleRia.Ado
             list.addParameter(w.bf("QABOAGEAbQBlAA=="), SqlDbType.VarChar, 500, name);
             DataTable table = new DataTable();
             DataSource.Query(CmdText, list, table);
-            string str = string.Empty;
+            string value = string.Empty;
             if (table.Rows.Count > 0)
             {
-                str = table.Rows[0][w.bf("UwBlAHQAdABpAG4AZwBWAGEAbAB1AGUA")].ToString().Trim();
+                value = table.Rows[0][w.bf("UwBlAHQAdABpAG4AZwBWAGEAbAB1AGUA")].ToString().Trim();
             }
-            return str;
+            return value;
         }
 
         public ReturnCode Del(string name, long UserID)
@@ -91,11 +91,11 @@ namespace BelleRia.Ado
 
         public DataTable Query(string Condition)
         {
-            string str = w.bf("UwBlAGwAZQBjAHQAIABBAC4AKgAgAEYAcgBvAG0AIABTAHkAcwB0AGUAbQBfAFUAcwBlAHIAUwBlAHQAdABpAG4AZwAgAEEAIABXAEkAVABIACgATgBPAEwATwBDAEsAKQAgAFcAaABlAHIAZQAgAEEALgBVAHMAZQByAEkARAA9AEAAVQBzAGUAcgBJAEQAIAAgAAoA") + Condition;
+            string CmdText = w.bf("UwBlAGwAZQBjAHQAIABBAC4AKgAgAEYAcgBvAG0AIABTAHkAcwB0AGUAbQBfAFUAcwBlAHIAUwBlAHQAdABpAG4AZwAgAEEAIABXAEkAVABIACgATgBPAEwATwBDAEsAKQAgAFcAaABlAHIAZQAgAEEALgBVAHMAZQByAEkARAA9AEAAVQBzAGUAcgBJAEQAIAAgAAoA") + Condition;
             ParameterList list = new ParameterList();
             list.addParameter(w.bf("QABVAHMAZQByAEkARAA="), SqlDbType.BigInt, 0, SystemUsers.UserID);
             DataTable dt = new DataTable();
-            DataSource.Query(str, list, dt);
+            DataSource.Query(CmdText, list, dt);
             return dt;
         }
     }

@@ -64,15 +64,15 @@ namespace BelleRia.Ado
 
         public bool IsExistsFiles(long versionId)
         {
-            bool flag = false;
+            bool exists = false;
             string CmdText = string.Format(w.bf("UwBFAEwARQBDAFQAIAAqACAARgBSAE8ATQAgAFMAeQBzAHQAZQBtAF8AVgBlAHIAcwBpAG8AbgBGAGkAbABlAHMAIABXAEgARQBSAEUAIABWAGUAcgBzAGkAbwBuAEkARAAgAD0AIAAoAFMARQBMAEUAQwBUACAASQBEACAARgBSAE8ATQAgAFMAeQBzAHQAZQBtAF8AVgBlAHIAcwBpAG8AbgAgAFcASABFAFIARQAgAEkARAAgAD0AIAB7ADAAfQAgAEEATgBEACAASQBzAEMAYQBuAGMAZQBsAGUAZAAgAD0AIAAwACkA"), versionId);
             DataTable dt = new DataTable();
             DataSource.Query(CmdText, null, dt);
             if ((dt != null) && (dt.Rows.Count > 0))
             {
-                flag = true;
+                exists = true;
             }
-            return flag;
+            return exists;
         }
 
         public bool DeleteVersion(long versionId)
@@ -130,13 +130,13 @@ namespace BelleRia.Ado
             if (!string.IsNullOrEmpty(condition))
             {
                 dictionary = new Dictionary<string, string>();
-                string[] strArray = condition.Split(new char[] { '§' });
-                for (int i = 0; i < strArray.Length; i++)
+                string[] pairs = condition.Split(new char[] { '§' });
+                for (int i = 0; i < pairs.Length; i++)
                 {
-                    if (!string.IsNullOrEmpty(strArray[i]))
+                    if (!string.IsNullOrEmpty(pairs[i]))
                     {
-                        string[] strArray2 = strArray[i].Split(new char[] { '∝' });
-                        dictionary[strArray2[0]] = strArray2[1];
+                        string[] pair = pairs[i].Split(new char[] { '∝' });
+                        dictionary[pair[0]] = pair[1];
                     }
                 }
             }

@@ -228,9 +228,9 @@ namespace BelleRia.Business.Workflow
 			if(Information == null)
 			{
 				Information = new ESubProgress();
-				Progress prgg=new Progress(progressId);
-				Information.ProgressID = prgg.Info.ProgressID;
-				Information.FlowID = prgg.Info.FlowID;
+				Progress progress=new Progress(progressId);
+				Information.ProgressID = progress.Info.ProgressID;
+				Information.FlowID = progress.Info.FlowID;
 			}
 		}
 		/// <summary>
@@ -422,10 +422,10 @@ namespace BelleRia.Business.Workflow
 
                 string condition2 = w.bf("") + Information.ProgressID + w.bf("IABhAG4AZAAgAHMAdQBiAHAAcgBvAGcAcgBlAHMAcwBpAGQAIAA8AD4A") + Information.SubProgressID + 
 					w.bf("IABhAG4AZAAgAG8AcABlAHIAYQB0AG8AcgBzAHQAYQB0AHUAcwAgAGkAbgAgACgAMQAsADIALAAzACkA");
-                ArrayList obj = Runtime.GetFactory().GetObjectSet(typeof(ESubProgress), condition2);
-                if (obj != null)
+                ArrayList activities = Runtime.GetFactory().GetObjectSet(typeof(ESubProgress), condition2);
+                if (activities != null)
                 {
-                    foreach (ESubProgress ac in obj)
+                    foreach (ESubProgress ac in activities)
                     {
                         if (!(isOnlyOne(ac) && Information.SubProgressID != 1))
                         {
@@ -473,10 +473,10 @@ namespace BelleRia.Business.Workflow
 
                 string condition2 = w.bf("") + Information.ProgressID + w.bf("IABhAG4AZAAgAHMAdQBiAHAAcgBvAGcAcgBlAHMAcwBpAGQAIAA8AD4A") + Information.SubProgressID +
                     w.bf("IABhAG4AZAAgAG8AcABlAHIAYQB0AG8AcgBzAHQAYQB0AHUAcwAgAGkAbgAgACgAMQAsADIALAAzACkA");
-                ArrayList obj = Runtime.GetFactory().GetObjectSet(typeof(ESubProgress), condition2);
-                if (obj != null)
+                ArrayList activities = Runtime.GetFactory().GetObjectSet(typeof(ESubProgress), condition2);
+                if (activities != null)
                 {
-                    foreach (ESubProgress ac in obj)
+                    foreach (ESubProgress ac in activities)
                     {
                         if (!(isOnlyOne(ac) && Information.SubProgressID != 1))
                         {
@@ -660,8 +660,8 @@ namespace BelleRia.Business.Workflow
 							{
 								string mobile = dt.Rows[0][w.bf("TQBvAGIAaQBsAGUAUABoAG8AbgBlAA==")].ToString();
 								string userName = System.Web.HttpContext.Current.Session[w.bf("VQBzAGUAcgBOAGEAbQBlAA==")].ToString();				
-									BelleRia.Ado.SystemSendMobile sehem=new BelleRia.Ado.SystemSendMobile();
-									sehem.SysSend(mobile, w.bf("i072TiIA") + CurrProgress.Info.Title + w.bf("IgAAl4GJqGAEWQZ0CgAtAC0ALQAtAA==") + userName);//给手机发送短信息
+									BelleRia.Ado.SystemSendMobile sendMobile=new BelleRia.Ado.SystemSendMobile();
+									sendMobile.SysSend(mobile, w.bf("i072TiIA") + CurrProgress.Info.Title + w.bf("IgAAl4GJqGAEWQZ0CgAtAC0ALQAtAA==") + userName);//给手机发送短信息
 							}
 						}
 					}
@@ -676,8 +676,8 @@ namespace BelleRia.Business.Workflow
 							{
 								string mobile = dt.Rows[0][w.bf("TQBvAGIAaQBsAGUAUABoAG8AbgBlAA==")].ToString();
 								string userName = System.Web.HttpContext.Current.Session[w.bf("VQBzAGUAcgBOAGEAbQBlAA==")].ToString();
-									BelleRia.Ado.SystemSendMobile sehem=new BelleRia.Ado.SystemSendMobile();
-									sehem.SysSend(mobile, w.bf("i072TiIA") + CurrProgress.Info.Title + w.bf("IgAAl4GJqGAEWQZ0CgAtAC0ALQAtAA==") + userName);//给手机发送短信息
+									BelleRia.Ado.SystemSendMobile sendMobile=new BelleRia.Ado.SystemSendMobile();
+									sendMobile.SysSend(mobile, w.bf("i072TiIA") + CurrProgress.Info.Title + w.bf("IgAAl4GJqGAEWQZ0CgAtAC0ALQAtAA==") + userName);//给手机发送短信息
 							}
 						}
 					}
@@ -728,8 +728,8 @@ namespace BelleRia.Business.Workflow
 					    {
 						    string mobile = dt.Rows[0][w.bf("TQBvAGIAaQBsAGUAUABoAG8AbgBlAA==")].ToString();
 						    string userName = System.Web.HttpContext.Current.Session[w.bf("VQBzAGUAcgBOAGEAbQBlAA==")].ToString();				
-						    BelleRia.Ado.SystemSendMobile sehem=new BelleRia.Ado.SystemSendMobile();
-						    sehem.SysSend(mobile, w.bf("i072TiIA") + CurrProgress.Info.Title + w.bf("IgAAl4GJqGAEWQZ0CgAtAC0ALQAtAA==") + userName);//给手机发送短信息
+						    BelleRia.Ado.SystemSendMobile sendMobile=new BelleRia.Ado.SystemSendMobile();
+						    sendMobile.SysSend(mobile, w.bf("i072TiIA") + CurrProgress.Info.Title + w.bf("IgAAl4GJqGAEWQZ0CgAtAC0ALQAtAA==") + userName);//给手机发送短信息
 					    }
 				    }
                 }
@@ -739,7 +739,7 @@ namespace BelleRia.Business.Workflow
         /// 取得当前流程实例中最大的运行环节编号
 		/// </summary>
 		/// <returns></returns>
-		private long ProgressID()
+		private long MaxSubProgressID()
 		{
 			string condition = w.bf("cAByAG8AZwByAGUAcwBzAEkAZAA9AA==") + Info.ProgressID + 
 				w.bf("IABhAG4AZAAgAHMAdQBiAFAAcgBvAGcAcgBlAHMAcwBJAGQAIABpAG4AIAAoAHMAZQBsAGUAYwB0ACAAaQBzAG4AdQBsAGwAKABtAGEAeAAoAHMAdQBiAFAAcgBvAGcAcgBlAHMAcwBJAGQAKQAsADAAKQAgAGEAcwAgAHMAdQBiAFAAcgBvAGcAcgBlAHMAcwBJAGQAIABmAHIAbwBtACAAdwBmAF8AcwB1AGIAcAByAG8AZwByAGUAcwBzACAAVwBJAFQASAAoAE4ATwBMAE8AQwBLACkAIAB3AGgAZQByAGUAIABwAHIAbwBnAHIAZQBzAHMAaQBkAD0A") + 
@@ -767,7 +767,7 @@ namespace BelleRia.Business.Workflow
 			}
 			else
 			{
-				Information.SubProgressID=ProgressID()+1;
+				Information.SubProgressID=MaxSubProgressID()+1;
                 Runtime.GetFactory().Insert(Information);
 			}
 		}
