@@ -172,38 +172,6 @@ namespace BelleRia.Base
             where T : NSEntityBase, new()
         {
             Type type = typeof(DelegateOfSetMethod<,>).MakeGenericType(typeof(T), pi.PropertyType);
-            if (pi.PropertyType == typeof(int))
-            {
-                type = typeof(DelegateOfSetMethod<T, int>);
-            }
-            else if (pi.PropertyType == typeof(long))
-            {
-                type = typeof(DelegateOfSetMethod<T, long>);
-            }
-            else if (pi.PropertyType == typeof(bool))
-            {
-                type = typeof(DelegateOfSetMethod<T, bool>);
-            }
-            else if (pi.PropertyType == typeof(DateTime))
-            {
-                type = typeof(DelegateOfSetMethod<T, DateTime>);
-            }
-            else if (pi.PropertyType == typeof(double))
-            {
-                type = typeof(DelegateOfSetMethod<T, double>);
-            }
-            else if (pi.PropertyType == typeof(decimal))
-            {
-                type = typeof(DelegateOfSetMethod<T, decimal>);
-            }
-            else if (pi.PropertyType == typeof(char))
-            {
-                type = typeof(DelegateOfSetMethod<T, char>);
-            }
-            else if (pi.PropertyType == typeof(byte))
-            {
-                type = typeof(DelegateOfSetMethod<T, byte>);
-            }
             return Delegate.CreateDelegate(type, null, pi.GetSetMethod(true));
         }
         #endregion
